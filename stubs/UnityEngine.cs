@@ -457,11 +457,11 @@ namespace UnityEngine
             for (long end = frames + (long)Math.Round(seconds / frame); frames < end; )
             {
                 frames++;
-                foreach (GameObject g in GameObject.scene.ToArray())
+                foreach (GameObject g in GameObject.scene.FindAll(g => g.activeInHierarchy))
                 {
                     foreach (Component component in g.components.ToArray())
                     {
-                        if (component is MonoBehaviour behaviour && g.activeInHierarchy)
+                        if (component is MonoBehaviour behaviour)
                         {
                             behaviour.Tick();
                         }

@@ -52,10 +52,10 @@ foreach (string item in cargo)
 {
     Scenes.Enter("LoaderPickup", item);
     Time.Run(0.1f);
-    Say(item + " lifted: under " + Parent(item) + " at " + At(item) + "; " + Hud() + "; arrow " + Arrow());
+    Say(item + " lifted: under " + Parent(item) + " at " + At(item) + ", turned " + Find(item).eulerAngles + "; " + Hud() + "; arrow " + Arrow());
     Scenes.Enter("TruckBed", "SlabContainer");
     Time.Run(0.1f);
-    Say(item + " loaded: " + Parent(item) + "[" + Index(Find(item)) + "], tag " + GameObject.Find(item).tag + ", at " + At(item) + "; " + Hud() + "; arrow " + Arrow());
+    Say(item + " loaded: " + Parent(item) + "[" + Index(Find(item)) + "], tag " + GameObject.Find(item).tag + ", at " + At(item) + ", turned " + Find(item).eulerAngles + "; " + Hud() + "; arrow " + Arrow());
 }
 Time.Run(1.2f);
 Say("Loading over: truck kinematic " + Body("Model_Trucks_Flatbed1") + ", buggy kinematic " + Body("Model_Misc_Buggy")

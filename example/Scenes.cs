@@ -143,7 +143,10 @@ public static class Scenes
         load.slab2 = Make("slab2", 0.5f, 0.2f, -1f, bed);
         load.slab3 = Make("slab3", -0.5f, 0.2f, 1f, bed);
         load.slab4 = Make("slab4", 0.5f, 0.2f, 1f, bed);
+        load.slab1.transform.eulerAngles = new Vector3(0f, 90f, 0f);
+        load.slab2.transform.eulerAngles = new Vector3(0f, 270f, 0f);
         load.slab3.transform.eulerAngles = new Vector3(0f, 90f, 0f);
+        load.slab4.transform.eulerAngles = new Vector3(0f, 270f, 0f);
         foreach (string holder in new[] { "TruckSlabs", "TruckSlabs1" })
         {
             GameObject slabs = Make(holder, 0f, 1.6f, -2f, flatbed);
@@ -157,6 +160,7 @@ public static class Scenes
         Solid("SlabContainer", 0f, 2f, 2f, "Untagged", buggy);
         liftSlab lift = Solid("LoaderPickup", 0f, 0.5f, 3f, "Untagged", buggy).AddComponent<liftSlab>();
         lift.tempSlab = Make("tempSlab", 0f, 0.5f, 0f, held);
+        lift.tempSlab.transform.eulerAngles = new Vector3(0f, 180f, 0f);
         lift.col = bed;
 
         GameObject camera = Make("RCCMainCamera", 20f, 5f, -8f);

@@ -69,7 +69,7 @@ public class liftSlab : MonoBehaviour
             {
                 other.gameObject.transform.parent = GameObject.Find("Slabs").transform;
                 other.gameObject.transform.position = new Vector3(tempSlab.transform.position.x, tempSlab.transform.position.y, tempSlab.transform.position.z);
-                other.gameObject.transform.eulerAngles = new Vector3(tempSlab.transform.rotation.x, tempSlab.transform.rotation.y, tempSlab.transform.rotation.z);
+                other.gameObject.transform.eulerAngles = new Vector3(tempSlab.transform.eulerAngles.x, tempSlab.transform.eulerAngles.y, tempSlab.transform.eulerAngles.z);
                 bl_HudManager.instance.Huds[1].m_Text = "Drop Bricks";
                 bl_HudManager.instance.Huds[1].m_Target = GameObject.Find("Model_Trucks_Flatbed1").transform;
                 GameManager.Instance.onceTime = false;
@@ -84,7 +84,7 @@ public class liftSlab : MonoBehaviour
             {
                 other.gameObject.transform.parent = GameObject.Find("Slabs").transform;
                 other.gameObject.transform.position = new Vector3(tempSlab.transform.position.x, tempSlab.transform.position.y, tempSlab.transform.position.z);
-                other.gameObject.transform.eulerAngles = new Vector3(tempSlab.transform.rotation.x, tempSlab.transform.rotation.y, tempSlab.transform.rotation.z);
+                other.gameObject.transform.eulerAngles = new Vector3(tempSlab.transform.eulerAngles.x, tempSlab.transform.eulerAngles.y, tempSlab.transform.eulerAngles.z);
                 bl_HudManager.instance.Huds[1].m_Text = "Drop Slabs";
                 bl_HudManager.instance.Huds[1].m_Target = GameObject.Find("Model_Trucks_Flatbed1").transform;
                 GameManager.Instance.onceTime = false;
@@ -94,7 +94,7 @@ public class liftSlab : MonoBehaviour
             {
                 other.gameObject.transform.parent = GameObject.Find("Slabs").transform;
                 other.gameObject.transform.position = new Vector3(tempSlab.transform.position.x, tempSlab.transform.position.y, tempSlab.transform.position.z);
-                other.gameObject.transform.eulerAngles = new Vector3(tempSlab.transform.rotation.x, tempSlab.transform.rotation.y, tempSlab.transform.rotation.z);
+                other.gameObject.transform.eulerAngles = new Vector3(tempSlab.transform.eulerAngles.x, tempSlab.transform.eulerAngles.y, tempSlab.transform.eulerAngles.z);
                 bl_HudManager.instance.Huds[1].m_Text = "Drop Cement Pack";
                 bl_HudManager.instance.Huds[1].m_Target = GameObject.Find("Model_Trucks_Flatbed1").transform;
                 GameManager.Instance.onceTime = false;

@@ -127,7 +127,7 @@ public class loadSlabs : MonoBehaviour
                 {
                     GameObject.Find("Slabs").transform.GetChild(1).transform.parent = GameObject.Find("TruckSlabs").transform;
                     GameObject.Find("TruckSlabs").transform.GetChild(2).transform.position = new Vector3(slab1.transform.position.x, slab1.transform.position.y, slab1.transform.position.z);
-                    GameObject.Find("TruckSlabs").transform.GetChild(2).transform.eulerAngles = new Vector3(slab1.transform.rotation.x, slab1.transform.rotation.y, slab1.transform.rotation.z);
+                    GameObject.Find("TruckSlabs").transform.GetChild(2).transform.eulerAngles = new Vector3(slab1.transform.eulerAngles.x, slab1.transform.eulerAngles.y, slab1.transform.eulerAngles.z);
                     GameObject.Find("TruckSlabs").transform.GetChild(2).transform.tag = "Brick";
 
                     GameManager.Instance.liftslabs = false;
@@ -139,7 +139,7 @@ public class loadSlabs : MonoBehaviour
                 {
                     GameObject.Find("Slabs").transform.GetChild(1).transform.parent = GameObject.Find("TruckSlabs").transform;
                     GameObject.Find("TruckSlabs").transform.GetChild(3).transform.position = new Vector3(slab2.transform.position.x, slab2.transform.position.y, slab2.transform.position.z);
-                    GameObject.Find("TruckSlabs").transform.GetChild(3).transform.eulerAngles = new Vector3(slab1.transform.rotation.x, slab1.transform.rotation.y, slab1.transform.rotation.z);
+                    GameObject.Find("TruckSlabs").transform.GetChild(3).transform.eulerAngles = new Vector3(slab2.transform.eulerAngles.x, slab2.transform.eulerAngles.y, slab2.transform.eulerAngles.z);
                     GameObject.Find("TruckSlabs").transform.GetChild(3).transform.tag = "Brick";
                     showDest();
                     GameObject.Find("PakingPoint").transform.localPosition = new Vector3(306.09f, 27f, 648.7f);
@@ -156,7 +156,7 @@ public class loadSlabs : MonoBehaviour
                 {
                     GameObject.Find("Slabs").transform.GetChild(1).transform.parent = GameObject.Find("TruckSlabs").transform;
                     GameObject.Find("TruckSlabs").transform.GetChild(2).transform.position = new Vector3(slab3.transform.position.x, slab3.transform.position.y, slab3.transform.position.z);
-                    GameObject.Find("TruckSlabs").transform.GetChild(2).transform.eulerAngles = new Vector3(slab3.transform.rotation.x, slab3.transform.rotation.y, slab3.transform.rotation.z);
+                    GameObject.Find("TruckSlabs").transform.GetChild(2).transform.eulerAngles = new Vector3(slab3.transform.eulerAngles.x, slab3.transform.eulerAngles.y, slab3.transform.eulerAngles.z);
                     GameObject.Find("TruckSlabs").transform.GetChild(2).transform.tag = "slab";
                     GameManager.Instance.liftslabs = false;
 
@@ -173,7 +173,7 @@ public class loadSlabs : MonoBehaviour
                 {
                     GameObject.Find("Slabs").transform.GetChild(1).transform.parent = GameObject.Find("TruckSlabs").transform;
                     GameObject.Find("TruckSlabs").transform.GetChild(3).transform.position = new Vector3(slab4.transform.position.x, slab4.transform.position.y, slab4.transform.position.z);
-                    GameObject.Find("TruckSlabs").transform.GetChild(3).transform.eulerAngles = new Vector3(slab4.transform.rotation.x, slab4.transform.rotation.y, slab4.transform.rotation.z);
+                    GameObject.Find("TruckSlabs").transform.GetChild(3).transform.eulerAngles = new Vector3(slab4.transform.eulerAngles.x, slab4.transform.eulerAngles.y, slab4.transform.eulerAngles.z);
                     GameObject.Find("TruckSlabs").transform.GetChild(3).transform.tag = "slab";
                     GameManager.Instance.liftslabs = false;
 
@@ -190,7 +190,7 @@ public class loadSlabs : MonoBehaviour
                     // under TruckSlabs1.
                     GameObject.Find("Slabs").transform.GetChild(1).transform.parent = GameObject.Find("TruckSlabs1").transform;
                     GameObject.Find("TruckSlabs1").transform.GetChild(2).transform.position = new Vector3(slab1.transform.position.x, slab1.transform.position.y, slab1.transform.position.z);
-                    GameObject.Find("TruckSlabs1").transform.GetChild(2).transform.eulerAngles = new Vector3(slab1.transform.rotation.x, slab1.transform.rotation.y, slab1.transform.rotation.z);
+                    GameObject.Find("TruckSlabs1").transform.GetChild(2).transform.eulerAngles = new Vector3(slab1.transform.eulerAngles.x, slab1.transform.eulerAngles.y, slab1.transform.eulerAngles.z);
                     GameObject.Find("TruckSlabs1").transform.GetChild(2).transform.tag = "cement";
                     GameManager.Instance.liftslabs = false;
 
@@ -205,7 +205,7 @@ public class loadSlabs : MonoBehaviour
                 {
                     GameObject.Find("Slabs").transform.GetChild(1).transform.parent = GameObject.Find("TruckSlabs1").transform;
                     GameObject.Find("TruckSlabs1").transform.GetChild(3).transform.position = new Vector3(slab2.transform.position.x, slab2.transform.position.y, slab2.transform.position.z);
-                    GameObject.Find("TruckSlabs1").transform.GetChild(3).transform.eulerAngles = new Vector3(slab2.transform.rotation.x, slab2.transform.rotation.y, slab2.transform.rotation.z);
+                    GameObject.Find("TruckSlabs1").transform.GetChild(3).transform.eulerAngles = new Vector3(slab2.transform.eulerAngles.x, slab2.transform.eulerAngles.y, slab2.transform.eulerAngles.z);
                     GameObject.Find("TruckSlabs1").transform.GetChild(3).transform.tag = "cement";
 
                     showDest();

@@ -39,31 +39,6 @@ namespace UnityEngine
         }
     }
 
-    public struct Quaternion
-    {
-        public float x;
-        public float y;
-        public float z;
-        public float w;
-
-        /// <summary>
-        /// Rotation from euler angles in degrees, turned about z, then x, then y, as Unity does.
-        /// </summary>
-        internal static Quaternion Euler(Vector3 angles)
-        {
-            double rad = Math.PI / 360.0;
-            double cx = Math.Cos(angles.x * rad), sx = Math.Sin(angles.x * rad);
-            double cy = Math.Cos(angles.y * rad), sy = Math.Sin(angles.y * rad);
-            double cz = Math.Cos(angles.z * rad), sz = Math.Sin(angles.z * rad);
-            Quaternion q;
-            q.x = (float)(cy * sx * cz + sy * cx * sz);
-            q.y = (float)(sy * cx * cz - cy * sx * sz);
-            q.z = (float)(cy * cx * sz - sy * sx * cz);
-            q.w = (float)(cy * cx * cz + sy * sx * sz);
-            return q;
-        }
-    }
-
     public class GameObject
     {
         /// <summary>
@@ -253,11 +228,6 @@ namespace UnityEngine
         {
             get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
             set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
-        }
-
-        public Quaternion rotation
-        {
-            get { return Quaternion.Euler(eulerAngles); }
         }
 
         /// <summary>

@@ -291,14 +291,19 @@ public class GameTests
     }
 
     [Theory]
-    [InlineData(2, "Slab", "Path3", 6, "slab", 307.6f, 645.3f)]
-    [InlineData(3, "Cement", "TruckSlabs", 2, "cement", 306.09f, 648.7f)]
-    [InlineData(4, "Bricks", "TruckSlabs", 2, "Brick", 306.09f, 648.7f)]
-    public void EachLevelLoadsItsOwnCargoInItsPlace(int level, string cargo, string holder, int index, string tag, float parkX, float parkZ)
+    [InlineData(2, "Slab", "Path3", 6, "slab", 307.6f, 645.3f, false)]
+    [InlineData(3, "Cement", "TruckSlabs", 2, "cement", 306.09f, 648.7f, false)]
+    [InlineData(4, "Bricks", "TruckSlabs", 2, "Brick", 306.09f, 648.7f, true)]
+    public void EachLevelLoadsItsOwnCargoInItsPlace(int level, string cargo, string holder, int index, string tag, float parkX, float parkZ, bool turned)
     {
         Play(level);
-        Load(cargo + "1");
+        loadSlabs bed = GameObject.Find("TruckBed").GetComponent<loadSlabs>();
+        Scenes.Enter("LoaderPickup", cargo + "1");
+        Near(turned ? Find("tempSlab").eulerAngles : new Vector3(), Find(cargo + "1").eulerAngles);
+        Scenes.Enter("TruckBed", "SlabContainer");
         Load(cargo + "2");
+        Near(turned ? bed.slab1.transform.eulerAngles : new Vector3(), Find(cargo + "1").eulerAngles);
+        Near(turned ? bed.slab2.transform.eulerAngles : new Vector3(), Find(cargo + "2").eulerAngles);
         Assert.Equal(Find(cargo + "1"), Find(holder).GetChild(index));
         Assert.Equal(Find(cargo + "2"), Find(holder).GetChild(index + 1));
         Assert.Equal(tag, Find(cargo + "1").tag);
@@ -312,14 +317,20 @@ public class GameTests
     {
         Play(8);
         loadSlabs bed = GameObject.Find("TruckBed").GetComponent<loadSlabs>();
-        Load("Slab1");
+        Scenes.Enter("LoaderPickup", "Slab1");
+        Near(Find("tempSlab").eulerAngles, Find("Slab1").eulerAngles);
+        Scenes.Enter("TruckBed", "SlabContainer");
         Load("Slab2");
         Near(bed.slab3.transform.position, Find("Slab1").position);
         Near(bed.slab4.transform.position, Find("Slab2").position);
+        Near(bed.slab3.transform.eulerAngles, Find("Slab1").eulerAngles);
+        Near(bed.slab4.transform.eulerAngles, Find("Slab2").eulerAngles);
         Assert.True(Kinematic("Model_Trucks_Flatbed1"));
         Scenes.Enter("LoaderPickup", "Slab3");
         Assert.Null(Find("Slab3").parent);
-        Load("Cement1");
+        Scenes.Enter("LoaderPickup", "Cement1");
+        Near(Find("tempSlab").eulerAngles, Find("Cement1").eulerAngles);
+        Scenes.Enter("TruckBed", "SlabContainer");
         Assert.True(Kinematic("Model_Trucks_Flatbed1"));
         Load("Cement2");
         Assert.Equal(Find("Cement1"), Find("TruckSlabs1").GetChild(2));
@@ -327,6 +338,8 @@ public class GameTests
         Assert.Equal("cement", Find("Cement2").tag);
         Near(bed.slab1.transform.position, Find("Cement1").position);
         Near(bed.slab2.transform.position, Find("Cement2").position);
+        Near(bed.slab1.transform.eulerAngles, Find("Cement1").eulerAngles);
+        Near(bed.slab2.transform.eulerAngles, Find("Cement2").eulerAngles);
         Assert.False(Kinematic("Model_Trucks_Flatbed1"));
         Near(new Vector3(304.8f, 27f, 647.2f), Find("PakingPoint").localPosition);
     }

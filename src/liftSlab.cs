@@ -36,7 +36,7 @@ public class liftSlab : MonoBehaviour
                 // loadSlabs later takes child index 1 of "Slabs", so the lifted object is expected
                 // to end up at that index.
                 other.gameObject.transform.parent = GameObject.Find("Slabs").transform;
-                other.gameObject.transform.position = new Vector3(tempSlab.transform.position.x, tempSlab.transform.position.y, tempSlab.transform.position.z);
+                other.gameObject.transform.position = tempSlab.transform.position;
                 bl_HudManager.instance.Huds[1].m_Text = "Drop Slab";
                 if (PlayerPrefs.GetInt("levelCondiotions") == 1)
                 {
@@ -56,7 +56,7 @@ public class liftSlab : MonoBehaviour
             if (other.gameObject.tag == "cements" && !GameManager.Instance.liftslabs)
             {
                 other.gameObject.transform.parent = GameObject.Find("Slabs").transform;
-                other.gameObject.transform.position = new Vector3(tempSlab.transform.position.x, tempSlab.transform.position.y, tempSlab.transform.position.z);
+                other.gameObject.transform.position = tempSlab.transform.position;
                 bl_HudManager.instance.Huds[1].m_Text = "Drop Cement Pack";
                 bl_HudManager.instance.Huds[1].m_Target = GameObject.Find("Model_Trucks_Flatbed1").transform;
                 GameManager.Instance.onceTime = false;
@@ -68,8 +68,8 @@ public class liftSlab : MonoBehaviour
             if (other.gameObject.tag == "Bricks" && !GameManager.Instance.liftslabs)
             {
                 other.gameObject.transform.parent = GameObject.Find("Slabs").transform;
-                other.gameObject.transform.position = new Vector3(tempSlab.transform.position.x, tempSlab.transform.position.y, tempSlab.transform.position.z);
-                other.gameObject.transform.eulerAngles = new Vector3(tempSlab.transform.eulerAngles.x, tempSlab.transform.eulerAngles.y, tempSlab.transform.eulerAngles.z);
+                other.gameObject.transform.position = tempSlab.transform.position;
+                other.gameObject.transform.eulerAngles = tempSlab.transform.eulerAngles;
                 bl_HudManager.instance.Huds[1].m_Text = "Drop Bricks";
                 bl_HudManager.instance.Huds[1].m_Target = GameObject.Find("Model_Trucks_Flatbed1").transform;
                 GameManager.Instance.onceTime = false;
@@ -83,8 +83,8 @@ public class liftSlab : MonoBehaviour
             if (other.gameObject.tag == "slabs" && !GameManager.Instance.liftslabs && GameManager.Instance.countSlabs < 2)
             {
                 other.gameObject.transform.parent = GameObject.Find("Slabs").transform;
-                other.gameObject.transform.position = new Vector3(tempSlab.transform.position.x, tempSlab.transform.position.y, tempSlab.transform.position.z);
-                other.gameObject.transform.eulerAngles = new Vector3(tempSlab.transform.eulerAngles.x, tempSlab.transform.eulerAngles.y, tempSlab.transform.eulerAngles.z);
+                other.gameObject.transform.position = tempSlab.transform.position;
+                other.gameObject.transform.eulerAngles = tempSlab.transform.eulerAngles;
                 bl_HudManager.instance.Huds[1].m_Text = "Drop Slabs";
                 bl_HudManager.instance.Huds[1].m_Target = GameObject.Find("Model_Trucks_Flatbed1").transform;
                 GameManager.Instance.onceTime = false;
@@ -93,8 +93,8 @@ public class liftSlab : MonoBehaviour
             else if(other.gameObject.tag == "cements" && !GameManager.Instance.liftslabs)
             {
                 other.gameObject.transform.parent = GameObject.Find("Slabs").transform;
-                other.gameObject.transform.position = new Vector3(tempSlab.transform.position.x, tempSlab.transform.position.y, tempSlab.transform.position.z);
-                other.gameObject.transform.eulerAngles = new Vector3(tempSlab.transform.eulerAngles.x, tempSlab.transform.eulerAngles.y, tempSlab.transform.eulerAngles.z);
+                other.gameObject.transform.position = tempSlab.transform.position;
+                other.gameObject.transform.eulerAngles = tempSlab.transform.eulerAngles;
                 bl_HudManager.instance.Huds[1].m_Text = "Drop Cement Pack";
                 bl_HudManager.instance.Huds[1].m_Target = GameObject.Find("Model_Trucks_Flatbed1").transform;
                 GameManager.Instance.onceTime = false;

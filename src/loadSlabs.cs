@@ -42,7 +42,7 @@ public class loadSlabs : MonoBehaviour
                     // children under TruckSlabs, the first load lands at index 2 and the second at
                     // index 3.
                     GameObject.Find("Slabs").transform.GetChild(1).transform.parent = GameObject.Find("TruckSlabs").transform;
-                    GameObject.Find("TruckSlabs").transform.GetChild(2).transform.position = new Vector3(slab1.transform.position.x, slab1.transform.position.y, slab1.transform.position.z);
+                    GameObject.Find("TruckSlabs").transform.GetChild(2).transform.position = slab1.transform.position;
                     // Retagging from "slabs" to "slab" stops liftSlab, which matches "slabs",
                     // "cements" and "Bricks", from picking up a loaded item again.
                     GameObject.Find("TruckSlabs").transform.GetChild(2).transform.tag = "slab";
@@ -55,7 +55,7 @@ public class loadSlabs : MonoBehaviour
                 else if (GameManager.Instance.countSlabs == 2)
                 {
                     GameObject.Find("Slabs").transform.GetChild(1).transform.parent = GameObject.Find("TruckSlabs").transform;
-                    GameObject.Find("TruckSlabs").transform.GetChild(3).transform.position = new Vector3(slab2.transform.position.x, slab2.transform.position.y, slab2.transform.position.z);
+                    GameObject.Find("TruckSlabs").transform.GetChild(3).transform.position = slab2.transform.position;
                     GameObject.Find("TruckSlabs").transform.GetChild(3).transform.tag = "slab";
                     showDest();
                     // Runs after showDest, moving the parking marker to this level's destination
@@ -74,7 +74,7 @@ public class loadSlabs : MonoBehaviour
                     // Level 2 loads onto "Path3" instead. Its existing six children put the loads
                     // at indexes 6 and 7.
                     GameObject.Find("Slabs").transform.GetChild(1).transform.parent = GameObject.Find("Path3").transform;
-                    GameObject.Find("Path3").transform.GetChild(6).transform.position = new Vector3(slab1.transform.position.x, slab1.transform.position.y, slab1.transform.position.z);
+                    GameObject.Find("Path3").transform.GetChild(6).transform.position = slab1.transform.position;
                     GameObject.Find("Path3").transform.GetChild(6).transform.tag = "slab";
 
                     GameManager.Instance.liftslabs = false;
@@ -85,7 +85,7 @@ public class loadSlabs : MonoBehaviour
                 else if (GameManager.Instance.countSlabs == 2)
                 {
                     GameObject.Find("Slabs").transform.GetChild(1).transform.parent = GameObject.Find("Path3").transform;
-                    GameObject.Find("Path3").transform.GetChild(7).transform.position = new Vector3(slab2.transform.position.x, slab2.transform.position.y, slab2.transform.position.z);
+                    GameObject.Find("Path3").transform.GetChild(7).transform.position = slab2.transform.position;
                     GameObject.Find("Path3").transform.GetChild(7).transform.tag = "slab";
                     showDest();
                     GameObject.Find("PakingPoint").transform.localPosition = new Vector3(307.6f, 27f, 645.3f);
@@ -100,7 +100,7 @@ public class loadSlabs : MonoBehaviour
                 if (GameManager.Instance.countSlabs == 1)
                 {
                     GameObject.Find("Slabs").transform.GetChild(1).transform.parent = GameObject.Find("TruckSlabs").transform;
-                    GameObject.Find("TruckSlabs").transform.GetChild(2).transform.position = new Vector3(slab1.transform.position.x, slab1.transform.position.y, slab1.transform.position.z);
+                    GameObject.Find("TruckSlabs").transform.GetChild(2).transform.position = slab1.transform.position;
                     GameObject.Find("TruckSlabs").transform.GetChild(2).transform.tag = "cement";
 
                     GameManager.Instance.liftslabs = false;
@@ -111,7 +111,7 @@ public class loadSlabs : MonoBehaviour
                 else if (GameManager.Instance.countSlabs == 2)
                 {
                     GameObject.Find("Slabs").transform.GetChild(1).transform.parent = GameObject.Find("TruckSlabs").transform;
-                    GameObject.Find("TruckSlabs").transform.GetChild(3).transform.position = new Vector3(slab2.transform.position.x, slab2.transform.position.y, slab2.transform.position.z);
+                    GameObject.Find("TruckSlabs").transform.GetChild(3).transform.position = slab2.transform.position;
                     GameObject.Find("TruckSlabs").transform.GetChild(3).transform.tag = "cement";
                     showDest();
                     GameObject.Find("PakingPoint").transform.localPosition = new Vector3(306.09f, 27f, 648.7f);
@@ -126,8 +126,8 @@ public class loadSlabs : MonoBehaviour
                 if (GameManager.Instance.countSlabs == 1)
                 {
                     GameObject.Find("Slabs").transform.GetChild(1).transform.parent = GameObject.Find("TruckSlabs").transform;
-                    GameObject.Find("TruckSlabs").transform.GetChild(2).transform.position = new Vector3(slab1.transform.position.x, slab1.transform.position.y, slab1.transform.position.z);
-                    GameObject.Find("TruckSlabs").transform.GetChild(2).transform.eulerAngles = new Vector3(slab1.transform.eulerAngles.x, slab1.transform.eulerAngles.y, slab1.transform.eulerAngles.z);
+                    GameObject.Find("TruckSlabs").transform.GetChild(2).transform.position = slab1.transform.position;
+                    GameObject.Find("TruckSlabs").transform.GetChild(2).transform.eulerAngles = slab1.transform.eulerAngles;
                     GameObject.Find("TruckSlabs").transform.GetChild(2).transform.tag = "Brick";
 
                     GameManager.Instance.liftslabs = false;
@@ -138,8 +138,8 @@ public class loadSlabs : MonoBehaviour
                 else if (GameManager.Instance.countSlabs == 2)
                 {
                     GameObject.Find("Slabs").transform.GetChild(1).transform.parent = GameObject.Find("TruckSlabs").transform;
-                    GameObject.Find("TruckSlabs").transform.GetChild(3).transform.position = new Vector3(slab2.transform.position.x, slab2.transform.position.y, slab2.transform.position.z);
-                    GameObject.Find("TruckSlabs").transform.GetChild(3).transform.eulerAngles = new Vector3(slab2.transform.eulerAngles.x, slab2.transform.eulerAngles.y, slab2.transform.eulerAngles.z);
+                    GameObject.Find("TruckSlabs").transform.GetChild(3).transform.position = slab2.transform.position;
+                    GameObject.Find("TruckSlabs").transform.GetChild(3).transform.eulerAngles = slab2.transform.eulerAngles;
                     GameObject.Find("TruckSlabs").transform.GetChild(3).transform.tag = "Brick";
                     showDest();
                     GameObject.Find("PakingPoint").transform.localPosition = new Vector3(306.09f, 27f, 648.7f);
@@ -155,8 +155,8 @@ public class loadSlabs : MonoBehaviour
                 if (GameManager.Instance.countSlabs == 1)
                 {
                     GameObject.Find("Slabs").transform.GetChild(1).transform.parent = GameObject.Find("TruckSlabs").transform;
-                    GameObject.Find("TruckSlabs").transform.GetChild(2).transform.position = new Vector3(slab3.transform.position.x, slab3.transform.position.y, slab3.transform.position.z);
-                    GameObject.Find("TruckSlabs").transform.GetChild(2).transform.eulerAngles = new Vector3(slab3.transform.eulerAngles.x, slab3.transform.eulerAngles.y, slab3.transform.eulerAngles.z);
+                    GameObject.Find("TruckSlabs").transform.GetChild(2).transform.position = slab3.transform.position;
+                    GameObject.Find("TruckSlabs").transform.GetChild(2).transform.eulerAngles = slab3.transform.eulerAngles;
                     GameObject.Find("TruckSlabs").transform.GetChild(2).transform.tag = "slab";
                     GameManager.Instance.liftslabs = false;
 
@@ -172,8 +172,8 @@ public class loadSlabs : MonoBehaviour
                 else if (GameManager.Instance.countSlabs == 2)
                 {
                     GameObject.Find("Slabs").transform.GetChild(1).transform.parent = GameObject.Find("TruckSlabs").transform;
-                    GameObject.Find("TruckSlabs").transform.GetChild(3).transform.position = new Vector3(slab4.transform.position.x, slab4.transform.position.y, slab4.transform.position.z);
-                    GameObject.Find("TruckSlabs").transform.GetChild(3).transform.eulerAngles = new Vector3(slab4.transform.eulerAngles.x, slab4.transform.eulerAngles.y, slab4.transform.eulerAngles.z);
+                    GameObject.Find("TruckSlabs").transform.GetChild(3).transform.position = slab4.transform.position;
+                    GameObject.Find("TruckSlabs").transform.GetChild(3).transform.eulerAngles = slab4.transform.eulerAngles;
                     GameObject.Find("TruckSlabs").transform.GetChild(3).transform.tag = "slab";
                     GameManager.Instance.liftslabs = false;
 
@@ -189,8 +189,8 @@ public class loadSlabs : MonoBehaviour
                     // Cement packs use a second container, so index counting starts again at 2
                     // under TruckSlabs1.
                     GameObject.Find("Slabs").transform.GetChild(1).transform.parent = GameObject.Find("TruckSlabs1").transform;
-                    GameObject.Find("TruckSlabs1").transform.GetChild(2).transform.position = new Vector3(slab1.transform.position.x, slab1.transform.position.y, slab1.transform.position.z);
-                    GameObject.Find("TruckSlabs1").transform.GetChild(2).transform.eulerAngles = new Vector3(slab1.transform.eulerAngles.x, slab1.transform.eulerAngles.y, slab1.transform.eulerAngles.z);
+                    GameObject.Find("TruckSlabs1").transform.GetChild(2).transform.position = slab1.transform.position;
+                    GameObject.Find("TruckSlabs1").transform.GetChild(2).transform.eulerAngles = slab1.transform.eulerAngles;
                     GameObject.Find("TruckSlabs1").transform.GetChild(2).transform.tag = "cement";
                     GameManager.Instance.liftslabs = false;
 
@@ -204,8 +204,8 @@ public class loadSlabs : MonoBehaviour
                 else if (GameManager.Instance.countSlabs == 4)
                 {
                     GameObject.Find("Slabs").transform.GetChild(1).transform.parent = GameObject.Find("TruckSlabs1").transform;
-                    GameObject.Find("TruckSlabs1").transform.GetChild(3).transform.position = new Vector3(slab2.transform.position.x, slab2.transform.position.y, slab2.transform.position.z);
-                    GameObject.Find("TruckSlabs1").transform.GetChild(3).transform.eulerAngles = new Vector3(slab2.transform.eulerAngles.x, slab2.transform.eulerAngles.y, slab2.transform.eulerAngles.z);
+                    GameObject.Find("TruckSlabs1").transform.GetChild(3).transform.position = slab2.transform.position;
+                    GameObject.Find("TruckSlabs1").transform.GetChild(3).transform.eulerAngles = slab2.transform.eulerAngles;
                     GameObject.Find("TruckSlabs1").transform.GetChild(3).transform.tag = "cement";
 
                     showDest();

@@ -42,7 +42,7 @@ public class deliveryPoint : MonoBehaviour
 
             // Velocity is zeroed before the body goes kinematic so no leftover motion carries
             // through. While kinematic the truck stays put during the unload.
-            GameObject.Find("Model_Trucks_Flatbed").GetComponent<Rigidbody>().velocity = new Vector3(0f,0f,0f);
+            GameObject.Find("Model_Trucks_Flatbed").GetComponent<Rigidbody>().velocity = Vector3.zero;
             GameObject.Find("Model_Trucks_Flatbed").GetComponent<Rigidbody>().isKinematic = true;
 
             if (PlayerPrefs.GetInt ("levelCondiotions") == 3)

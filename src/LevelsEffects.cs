@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class LevelsEffects : MonoBehaviour {
 	
 	public GameObject loadingMenu;
-	int l;
+	int lastLevel;
 	static int Level =1;
 	static int levelCondiotions =1;
 	bool btnPress;
@@ -36,7 +36,7 @@ public class LevelsEffects : MonoBehaviour {
 		for(int i =1; i <= 8; i++){
 			iTween.ScaleTo(GameObject.Find("level"+i),iTween.Hash("x",1f,"y",1f,"z",1f,"time",0.4f,"delay",delay,"easetype",iTween.EaseType.easeOutElastic,"oncomplete","addCollider","oncompletetarget",gameObject));
 			
-			l = i;
+			lastLevel = i;
 			if(i < 8){
 				
 				GameObject.Find("level"+i).GetComponent<BoxCollider>().center = new Vector3(0,0,-0.02f);
@@ -48,7 +48,7 @@ public class LevelsEffects : MonoBehaviour {
 	}
 	
 	void addCollider(){
-		if(l == 8){
+		if(lastLevel == 8){
 				
 				GameObject.Find("level8").GetComponent<BoxCollider>().center = new Vector3(0,0,-0.02f);
 				GameObject.Find("level8").GetComponent<BoxCollider>().size = new Vector3(0.8f,0.8f,0.2f);

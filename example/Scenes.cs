@@ -112,7 +112,7 @@ public static class Scenes
         {
             Make("lock" + i);
             GameObject level = Make("level" + i);
-            level.transform.localScale = new Vector3(0f, 0f, 0f);
+            level.transform.localScale = Vector3.zero;
             level.AddComponent<BoxCollider>();
         }
         Make("MainBox", 0f, 10f);

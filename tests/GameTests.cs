@@ -162,7 +162,7 @@ public class GameTests
         Assert.Null(GameObject.Find("lock1"));
         Assert.NotNull(GameObject.Find("lock2"));
         Near(new Vector3(0.8f, 0.8f, 0.2f), GameObject.Find("level7").GetComponent<BoxCollider>().size);
-        Near(new Vector3(0f, 0f, 0f), GameObject.Find("level8").GetComponent<BoxCollider>().size);
+        Near(Vector3.zero, GameObject.Find("level8").GetComponent<BoxCollider>().size);
         Time.Run(3f);
         for (int i = 1; i <= 8; i++)
         {
@@ -237,7 +237,7 @@ public class GameTests
         Scenes.Enter("DeliveryPoint", "Colliders");
         Assert.False(Track().starttime);
         Assert.False(Track().controls.activeSelf);
-        Near(new Vector3(0f, 0f, 0f), GameObject.Find("Model_Trucks_Flatbed").GetComponent<Rigidbody>().velocity);
+        Near(Vector3.zero, GameObject.Find("Model_Trucks_Flatbed").GetComponent<Rigidbody>().velocity);
         Assert.True(Kinematic("Model_Trucks_Flatbed"));
         Near(new Vector3(1972f, 14f, 489f), Find("DeliveryPoint").localPosition);
         Near(new Vector3(90f, 90f, 0f), Find("DeliveryPoint").eulerAngles);
